@@ -72,18 +72,16 @@ public static class Entity
 
     /// <summary>
     /// Runs once, on the first access to any member of Entity, so the saved values load lazily
-    /// rather than at a fixed startup point. Every key defaults to 0 when it is absent.
+    /// rather than at a fixed startup point. Every key defaults to 0 when it is absent, the
+    /// volumes to 1.
     /// </summary>
     static Entity()
     {
         IsPushAlert = PlayerPrefs.GetInt("IsPushAlert", 0);
         IsRateUsAble = PlayerPrefs.GetInt("IsRateUsAble", 0);
         IsRateUsAble_Number = PlayerPrefs.GetInt("IsRateUsAble_Number", 0);
-        // GetFloat with no default returns 0 when the key was never saved, so on a fresh install
-        // this replaces the 1f initializer and the volume starts at 0. Static field initializers
-        // run before this constructor body, so the 1f never survives it.
-        IsBGMSave = PlayerPrefs.GetFloat("IsBGMSave");
-        IsSoundSave = PlayerPrefs.GetFloat("IsSoundSave");
+        IsBGMSave = PlayerPrefs.GetFloat("IsBGMSave", 1f);
+        IsSoundSave = PlayerPrefs.GetFloat("IsSoundSave", 1f);
 
         // The field names match the saved keys one for one, so renaming either side silently
         // resets that progress to 0. The load order has no effect, since no field depends on

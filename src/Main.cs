@@ -252,7 +252,7 @@ public class Main : MonoBehaviour {
             KeyTotal.text = GameInformation.instance.Game_Key_Total.ToString();
             StartCoroutine ( UnlockMuseum ( index ) );
         } else if (GlobalValue.VideoAppear == 1) {
-            Global.instance.OnClick_ClosePopGetKey();
+            Global.instance.OnClick_OpenPopGetKey();
         } else {
             Camera.main.GetComponent<Service>().CallShowToast("钥匙不足");
         }

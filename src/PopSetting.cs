@@ -23,8 +23,10 @@ public class PopSetting : MonoBehaviour {
     }
 
 	public void BGMSoundChanger(float power){
+		EffectSound.instance.SaveVolume(power, Entity.IsSoundSave);
 	}
 
 	public void EffectSoundChanger(float power){
+		EffectSound.instance.SaveVolume(Entity.IsBGMSave, power);
 	}
 }

@@ -15,9 +15,9 @@ public class RepeatingBackground : MonoBehaviour
 
     void Update()
     {
-		// A BgSpeed of 0.5 holds still, and 100.5 moves 100 units per second to the left. Values
-		// below 0.5 move right, and only leftward travel is checked for wrapping.
-		BGOffset = Time.deltaTime * (BgSpeed - 0.5f);
+		// A BgSpeed of 100 moves 100 units per second to the left; only leftward travel is checked
+		// for wrapping.
+		BGOffset = Time.deltaTime * BgSpeed;
 
 		Vector3 pos = GetComponent<RectTransform>().anchoredPosition3D;
 

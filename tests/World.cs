@@ -1,0 +1,45 @@
+// Test helper: starts the game as the player does, in the one static world, and runs its commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public abstract class World
+{
+    protected World()
+    {
+        Engine.Reset();
+        Scenes.Register();
+    }
+
+    /// <summary>Loads the "playing" scene and runs it until the main map is up.</summary>
+    protected static void StartPlaying()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("playing");
+        Engine.Step();
+        Engine.Run(0.1f);
+    }
+
+    protected static void Do(params string[] commands)
+    {
+        foreach (string command in commands) Program.Run(command);
+    }
+
+    protected static GameObject At(string path)
+    {
+        GameObject found = Engine.FindPath(path);
+        Assert.NotNull(found);
+        return found;
+    }
+
+    /// <summary>What the commands print, for the toasts and the activity's calls.</summary>
+    protected static string Output(Action action)
+    {
+        TextWriter original = Console.Out;
+        StringWriter captured = new StringWriter();
+        Console.SetOut(captured);
+        try { action(); }
+        finally { Console.SetOut(original); }
+        return captured.ToString();
+    }
+}
