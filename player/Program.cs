@@ -74,7 +74,7 @@ public static class Program
         Block block = t.GetComponent<Block>();
         int sameName = t.parent == null ? 0 : t.parent.Cast<Transform>().Where(s => s.name == t.name).ToList().IndexOf(t);
         Console.WriteLine(new string(' ', depth * 2) + t.name + (sameName > 0 ? "#" + (sameName + 1) : "")
-            + (block != null ? " at " + block.coord : "")
+            + (block != null ? " at " + block.coord : "") + (t.localScale.x == 0 ? " (hidden)" : "")
             + (text != null ? " \"" + text.text.Replace("\r\n", " ").Replace("\n", " ") + "\"" : "")
             + (slider != null ? " value=" + slider.value.ToString(CultureInfo.InvariantCulture) : ""));
         foreach (Transform child in t) Show(child, depth + 1);

@@ -114,6 +114,7 @@ public static class Scenes
         popThemeClear.NanumFont = font;
 
         Make("Information", canvas, false);
+        Make("Buy1", Make("Commodity1", Make("MainMenuShop(Clone)", Make("Shop", Make("MainMenuBackground", canvas)))));
         GameObject background = Make("Background", canvas);
         background.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 1280);
         background.AddComponent<RepeatingBackground>().BgSpeed = 30;

@@ -1,6 +1,7 @@
 // Test helper: starts the game as the player does, in the one static world, and runs its commands.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +11,14 @@ public abstract class World
     {
         Engine.Reset();
         Scenes.Register();
+        // Entity's statics outlive a test and its type initializer runs once in the process, so
+        // the pop-up flags, volumes and achievements are set back to a new install's values.
+        foreach (FieldInfo field in typeof(Entity).GetFields(BindingFlags.Public | BindingFlags.Static))
+        {
+            if (field.Name.StartsWith("Is") && field.FieldType == typeof(bool)) field.SetValue(null, false);
+            if (field.Name.StartsWith("achievement_")) field.SetValue(null, 0);
+        }
+        Entity.IsBGMSave = Entity.IsSoundSave = 1f;
     }
 
     /// <summary>Loads the "playing" scene and runs it until the main map is up.</summary>
