@@ -40,7 +40,6 @@ namespace UnityEngine
         private readonly Transform ownTransform;
         private bool active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool atRoot)
@@ -142,14 +141,10 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)Engine.Invoke(this, Engine.FindMethod(GetType(), methodName), null));
         }
 
-        public void StopAllCoroutines() { Engine.StopRoutines(this); }
-
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });
         }
-
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 
         public static void print(object message) { Console.WriteLine(message); }
     }
@@ -190,7 +185,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
@@ -207,7 +201,6 @@ namespace UnityEngine
         private List<Transform> Siblings() { return parentTransform == null ? Engine.roots : parentTransform.children; }
 
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return Siblings().IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {

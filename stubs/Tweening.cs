@@ -10,7 +10,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InBack, OutBack, InExpo, OutExpo }
+    public enum Ease { Unset, Linear, OutQuad, InBack, OutBack, InExpo, OutExpo }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
     public enum LoopType { Restart, Yoyo, Incremental }
 
@@ -21,7 +21,7 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal bool relative, started, killed;
+        internal bool relative, started;
         internal TweenCallback onStart, onComplete;
 
         /// <summary>Takes the start values, when the tween starts after its delay.</summary>
@@ -44,7 +44,7 @@ namespace DG.Tweening
         /// <summary>Advances a tween that runs on its own; true once it is over.</summary>
         internal bool Tick(float deltaTime)
         {
-            if (killed || (target != null && target.destroyed)) return true;
+            if (target != null && target.destroyed) return true;
             elapsed += deltaTime;
             if (elapsed < delay) return false;
             if (!started) Start();
@@ -61,8 +61,6 @@ namespace DG.Tweening
             Begin();
             if (onStart != null) DOTween.Callback(onStart);
         }
-
-        public void Kill() { killed = true; }
     }
 
     public class Tweener : Tween
@@ -95,7 +93,7 @@ namespace DG.Tweening
             return this;
         }
 
-        public float Duration(bool includeLoops = true) { return includeLoops ? duration * loops : duration; }
+        public float Duration() { return duration * loops; }
 
         internal override void Begin() { }
 
@@ -142,7 +140,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
                 case Ease.InBack: return t * t * ((s + 1) * t - s);
                 case Ease.OutBack: t -= 1; return t * t * ((s + 1) * t + s) + 1;
                 case Ease.InExpo: return t <= 0 ? 0 : (float)Math.Pow(2, 10 * (t - 1));
@@ -194,11 +191,6 @@ namespace DG.Tweening
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
             return DOTween.To(target, () => target.localScale.y, v => target.localScale = new Vector3(target.localScale.x, v, target.localScale.z), endValue, duration);
-        }
-
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
-        {
-            return DOTween.To(target, () => target.position, v => target.position = v, endValue, duration);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
