@@ -15,14 +15,6 @@ public class MapTests : World
     static string TextAt(string path) { return At(path).GetComponent<Text>().text; }
     static bool On(string path) { return At(path).activeSelf; }
 
-    /// <summary>Runs the "playing" scene again on the same saved progress, as a restart does.</summary>
-    static void Restart()
-    {
-        SceneManager.LoadScene("playing");
-        Engine.Step();
-        Engine.Run(0.1f);
-    }
-
     /// <summary>Saves best stars: the first `puzzles` puzzles of a theme get `stars` each.</summary>
     static void SaveStars(int theme, int puzzles, int stars)
     {
@@ -85,7 +77,7 @@ public class MapTests : World
 
             Screen.width = 1080; Screen.height = 2400;
             Application.systemLanguage = SystemLanguage.English;
-            Restart();
+            StartPlaying(); // a restart on the same saved progress
             Assert.Equal(0f, At("Canvas").GetComponent<CanvasScaler>().matchWidthOrHeight);
             Assert.True(On("Canvas/GameRoom/Main/Logo"));
             Assert.False(On("Canvas/GameRoom/Main/Logo_Korean"));
@@ -118,7 +110,7 @@ public class MapTests : World
         Assert.True(On("Canvas/PopGetKey") && Entity.IsMoreGetKeyPop);
         Assert.Equal("false", Info.Game_Theme_Locked[3]);
 
-        Restart();
+        StartPlaying(); // a restart on the same saved progress
         Assert.True(On(Map + "2/BtnStartBox/BtnStart"));
         Assert.False(On(Map + "3/BtnStartBox/BtnStart"));
         Assert.Equal(12, Info.Game_Key_Total);
@@ -140,7 +132,7 @@ public class MapTests : World
         Assert.Equal(0.3f, At("Canvas/PopSetting/Inbox/BGMSound").GetComponent<Slider>().value);
         Assert.Equal(0.6f, At("Canvas/PopSetting/Inbox/EffectSound").GetComponent<Slider>().value);
 
-        Restart();
+        StartPlaying(); // a restart on the same saved progress
         Assert.Equal(0.3f, EffectSound.instance.BGM.volume);
     }
 
@@ -176,7 +168,7 @@ public class MapTests : World
 
         Do("call Global OnClick_ClosePopGetKey", "wait 1", "call Global OnClick_OpenPopGetKey", "wait 1");
         Assert.Equal("15", TextAt(GetKey + "StarTotal"));
-        Restart();
+        StartPlaying(); // a restart on the same saved progress
         Do("call Global OnClick_OpenPopGetKey", "wait 1");
         Assert.Equal((15, 12), (Info.Game_Star_Total, Info.Game_Key_Total));
         Assert.Equal("15", TextAt(GetKey + "StarTotal"));
