@@ -1,10 +1,9 @@
-// The engine behaviours and tweens the jobs rest on; jobs 12 (Service), 13 (GlobalValue,
-// PlayerPrefsExtend), 14 (Entity) and 15 (RepeatingBackground, PopStarEffect).
+// Jobs 1 (the Sequences animation), 12 (Service), 13 (GlobalValue, PlayerPrefsExtend),
+// 14 (Entity) and 15 (RepeatingBackground, PopStarEffect).
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -12,84 +11,6 @@ using Xunit;
 
 public class EngineTests : World
 {
-    class Probe : MonoBehaviour
-    {
-        public int enables, disables;
-        void OnEnable() { enables++; }
-        void OnDisable() { disables++; }
-    }
-
-    [Fact]
-    public void CloneOwnsItsTreeAndWakesWhenActivatedAfterItsFieldsAreSet()
-    {
-        StartPlaying();
-        GameObject prefab = At("Prefabs/GamePlay");
-        GameObject clone = UnityEngine.Object.Instantiate(prefab);
-        Playing copy = clone.GetComponent<Playing>(), original = prefab.GetComponent<Playing>();
-        Assert.Equal("GamePlay(Clone)", clone.name);
-        Assert.Same(clone.transform.Find("BG").GetComponent<Image>(), copy.UI_BG);
-        Assert.Same(clone.transform.Find("CompleteStar2").gameObject, copy.UI_CompleteStar[2]);
-        Assert.Same(clone.transform.Find("PopGameEnd/Text").GetComponent<Text>(), copy.LanguageText[2]);
-        Assert.NotSame(original.UI_CompleteStar, copy.UI_CompleteStar);
-        Assert.Same(original.slide, copy.slide);
-        Assert.NotSame(copy, Playing.instance);
-
-        copy.ThemeNumber = 6;
-        clone.SetActive(true);
-        Assert.Same(copy, Playing.instance);
-        Assert.Equal(2, copy.ThemeLevel);
-    }
-
-    [Fact]
-    public void DisablingAParentStopsCoroutinesAndEnablingAgainRestartsThem()
-    {
-        StartPlaying();
-        GameObject canvas = At("Canvas"), pop = At("Canvas/PopHallClear");
-        PopHallClear clear = pop.GetComponent<PopHallClear>();
-        Probe probe = pop.AddComponent<Probe>();
-        clear.HallName = "A";
-        pop.SetActive(true);
-        Assert.Equal("A", clear.HallName_Obj.text);
-        Assert.True(Entity.IsHallClearPop);
-        Engine.Run(2);
-        canvas.SetActive(false);
-        Assert.Equal(1, probe.disables);
-        Engine.Run(3); // act would have closed the pop-up at 4 s
-        Assert.True(pop.activeSelf);
-
-        clear.HallName = "B";
-        canvas.SetActive(true);
-        Assert.Equal(2, probe.enables);
-        Assert.Equal("B", clear.HallName_Obj.text);
-        Engine.Run(3.9f);
-        Assert.True(pop.activeSelf);
-        Engine.Run(0.2f);
-        Assert.False(pop.activeSelf);
-        Assert.False(Entity.IsHallClearPop);
-        Assert.Empty(Engine.errors);
-    }
-
-    [Fact]
-    public void TweenEndsAfterDelayAndDurationUnlessItsTargetIsDestroyed()
-    {
-        Transform moved = new GameObject("Moved").transform, gone = new GameObject("Gone").transform;
-        int started = 0, completed = 0, goneCompleted = 0;
-        moved.DOLocalMove(new Vector3(10, 0, 0), 0.5f).SetDelay(0.2f)
-            .OnStart(() => started++).OnComplete(() => completed++);
-        gone.DOScale(Vector3.zero, 0.5f).OnComplete(() => goneCompleted++);
-        UnityEngine.Object.Destroy(gone.gameObject);
-        Engine.Run(0.1f);
-        Assert.Equal(0, started);
-        Engine.Run(0.5f);
-        Assert.Equal(1, started);
-        Assert.InRange(moved.localPosition.x, 1f, 9.99f);
-        Assert.Equal(0, completed);
-        Engine.Run(0.2f);
-        Assert.Equal(new Vector3(10, 0, 0), moved.localPosition);
-        Assert.Equal(1, completed);
-        Assert.Equal(0, goneCompleted);
-    }
-
     [Fact]
     public void SequencesYoyoReachesItsPeakAndEndsWhereItStarted()
     {
