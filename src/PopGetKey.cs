@@ -83,15 +83,15 @@ public class PopGetKey : MonoBehaviour
     }
 
     /// <summary>
-    /// Every row starts with On shown and Off hidden. Only rows flagged "false" whose star cost is
-    /// above the current total get Off turned on.
+    /// Every row starts with On and Off hidden. Only rows flagged "false" get one turned on: On when
+    /// the stars meet the cost, otherwise Off.
     /// </summary>
     public void UpdateButtonAble()
     {
 
         for (int i = 0; i < GridList.Count; i++)
         {
-            GridList[i].transform.Find("BtnGetKey_On").gameObject.SetActive(true);
+            GridList[i].transform.Find("BtnGetKey_On").gameObject.SetActive(false);
             GridList[i].transform.Find("BtnGetKey_Off").gameObject.SetActive(false);
 
             if (GameInformation.instance.Prize_Get_Flag[i] == "false")
@@ -175,11 +175,11 @@ public class PopGetKey : MonoBehaviour
             GameInformation.instance.Save_Key_Total(addKeys);
 
 
-            GameInformation.instance.Prize_Get_Flag[index] = "false";
+            GameInformation.instance.Prize_Get_Flag[index] = "true";
 
             UI_Text_Star_Total.text = GameInformation.instance.Game_Star_Total.ToString();
 
-            PlayerPrefs.SetString("Prize_Get_Flag" + index, "false");
+            PlayerPrefs.SetString("Prize_Get_Flag" + index, "true");
 
             Main_Obj.GetComponent<Main>().Update_Information();
             // GamePlay is looked up as a sibling of Main and may be absent, so it is refreshed
@@ -189,6 +189,7 @@ public class PopGetKey : MonoBehaviour
                 Main_Obj.transform.parent.Find("GamePlay").GetComponent<Playing>().Update_Information();
             }
             Update_Information();
+            UpdateButtonAble();
         }
         else
         {
@@ -263,8 +264,7 @@ public class PopGetKey : MonoBehaviour
         int addKeys = GameInformation.instance.Game_Key_Total + keys;
 
         GameInformation.instance.Save_Key_Total(addKeys);
-        // The no-change total grows by Ad_Keys, not by the keys argument.
-        GameInformation.instance.Save_Key_Total_No_Change(GameInformation.instance.Game_Key_Total_No_Change + GameInformation.instance.Ad_Keys);
+        GameInformation.instance.Save_Key_Total_No_Change(GameInformation.instance.Game_Key_Total_No_Change + keys);
         Global.instance.Achievement_Keys(GameInformation.instance.Game_Key_Total_No_Change);
 
         Main_Obj.GetComponent<Main>().Update_Information();

@@ -175,7 +175,7 @@ public class Service : MonoBehaviour
 			{
 				int num2 = 10 + GameInformation.instance.Game_Key_Total;
 				GameInformation.instance.Save_Key_Total(num2);
-				GameInformation.instance.Save_Key_Total_No_Change(GameInformation.instance.Game_Key_Total_No_Change + GameInformation.instance.Ad_Keys);
+				GameInformation.instance.Save_Key_Total_No_Change(GameInformation.instance.Game_Key_Total_No_Change + 10);
 				Global.instance.Achievement_Keys(GameInformation.instance.Game_Key_Total_No_Change);
 				Menu.GetComponent<Main>().Update_Information();
 			}

@@ -154,24 +154,27 @@ public class MapTests : World
     }
 
     [Fact]
-    public void StarsTradeForKeysOnlyWhenEnoughAndTheSpendSurvivesReopenAndRestart()
+    public void StarsTradeForKeysOnlyWhenEnoughOncePerPrizeAndTheSpendSurvivesReopenAndRestart()
     {
-        SaveStars(1, 15, 3);
+        SaveStars(1, 20, 3);
         PlayerPrefs.SetInt("Game_Key_Total", 10);
         StartPlaying();
         Do("call Global OnClick_OpenPopGetKey", "wait 1");
-        Assert.Equal("45", TextAt(GetKey + "StarTotal"));
+        Assert.Equal("60", TextAt(GetKey + "StarTotal"));
         string row = "tap " + GetKey + "GridBoxes/GridBox(Clone)#2/BtnGetKey_On";
-        Do(row, row);
-        Assert.Equal((15, 12), (Info.Game_Star_Total, Info.Game_Key_Total));
-        Assert.Equal(("15", "12", "12"), (TextAt(GetKey + "StarTotal"), TextAt(GetKey + "KeyTotal"), TextAt("Canvas/GameRoom/Main/KeyTotal")));
+        Do(row, row); // a prize is claimed once, though the stars would pay for it again
+        Assert.Equal((30, 12), (Info.Game_Star_Total, Info.Game_Key_Total));
+        Assert.Equal(("30", "12", "12"), (TextAt(GetKey + "StarTotal"), TextAt(GetKey + "KeyTotal"), TextAt("Canvas/GameRoom/Main/KeyTotal")));
 
         Do("call Global OnClick_ClosePopGetKey", "wait 1", "call Global OnClick_OpenPopGetKey", "wait 1");
-        Assert.Equal("15", TextAt(GetKey + "StarTotal"));
+        Assert.Equal("30", TextAt(GetKey + "StarTotal"));
         StartPlaying(); // a restart on the same saved progress
-        Do("call Global OnClick_OpenPopGetKey", "wait 1");
-        Assert.Equal((15, 12), (Info.Game_Star_Total, Info.Game_Key_Total));
-        Assert.Equal("15", TextAt(GetKey + "StarTotal"));
+        Do("call Global OnClick_OpenPopGetKey", "wait 1", row);
+        Assert.Equal((30, 12), (Info.Game_Star_Total, Info.Game_Key_Total));
+        Assert.Equal("30", TextAt(GetKey + "StarTotal"));
+        // rows 15, 30 (claimed), 50: On, neither, Off
+        Assert.Equal(new[] { true, false, false, false, false, true },
+            new[] { "", "#2", "#3" }.SelectMany(n => new[] { "On", "Off" }.Select(b => On(GetKey + "GridBoxes/GridBox(Clone)" + n + "/BtnGetKey_" + b))));
     }
 
     [Fact]
@@ -192,7 +195,7 @@ public class MapTests : World
                 return Info.Game_Key_Total;
             }).ToArray();
             Assert.Equal(new[] { 5, 15, 30, 50 }, totals);
-            Assert.Equal(4 * Info.Ad_Keys, PlayerPrefs.GetInt("Game_Key_Total_No_Change"));
+            Assert.Equal(50, PlayerPrefs.GetInt("Game_Key_Total_No_Change"));
             Assert.Equal(("50", "50"), (TextAt(GetKey + "KeyTotal"), TextAt("Canvas/GameRoom/Main/KeyTotal")));
 
             PlayerPrefs.SetInt("videoAppear", 0);
