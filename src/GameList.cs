@@ -83,31 +83,8 @@ public class GameList : MonoBehaviour
         EffectSound.instance.SystemSound(0);
         EffectSound.instance.SystemSound(3);
 
-        GameObject PlayObj = Instantiate(Playing_PreFabs);
-        PlayObj.transform.parent = GameObject.Find("Canvas").transform.Find("GameRoom");
-        PlayObj.transform.localPosition = Vector3.zero;
-        PlayObj.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
-
-        Playing PlayScript = PlayObj.GetComponent<Playing>();
-
-        PlayScript.ThemeNumber = ThemeNumber;
-        PlayScript.ThemeHallNumber = ThemeHallNumber;
-        PlayScript.PuzzleNumber = index;
-        PlayScript.ThemeStartNumber = ThemeStartNumber;
-        PlayScript.ThemeListTotal = ThemeListTotal;
-        PlayScript.HallPrevPage = HallPrevPage;
-
-        PlayScript.UI_BG.sprite = Resources.Load<Sprite>(GameInformation.instance.Game_Theme_Background[ThemeNumber]);
-        PlayScript.image = Resources.Load<Texture2D>(GameInformation.instance.Game_All_Puzzle_Image[ThemeNumber][index]);
-        PlayScript.blocksPerLine_x = GameInformation.instance.Game_Puzzle_X_Y_Total[ThemeNumber][index, 0];
-        PlayScript.blocksPerLine_y = GameInformation.instance.Game_Puzzle_X_Y_Total[ThemeNumber][index, 1];
-        PlayScript.shuffleLength = GameInformation.instance.Game_Puzzle_Shuffle_Counter[ThemeNumber][index];
-        PlayScript.txt_hall_information = GameInformation.instance.Game_Theme_Name[ThemeNumber] + " : " + Global.instance.HallName(ThemeHallNumber) + " 大厅";
-        PlayScript.txt_painting_title = "[ " + GameInformation.instance.Game_Puzzle_Title[ThemeNumber][index] + " ]";
-        PlayScript.empty_num = Random.Range(0, PlayScript.blocksPerLine_x * PlayScript.blocksPerLine_y);
-
-        PlayScript.PrevPage = gameObject;
-        PlayScript.Playing_PreFabs = Playing_PreFabs;
+        Playing PlayScript = Playing.NewPlayRoom(Playing_PreFabs, ThemeNumber, ThemeHallNumber, index, ThemeStartNumber, ThemeListTotal, HallPrevPage, gameObject);
+        GameObject PlayObj = PlayScript.gameObject;
 
         GetComponent<CanvasGroup>().DOFade(0, 0.5f);
         transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.5f);

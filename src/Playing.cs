@@ -1059,12 +1059,12 @@ public class Playing : MonoBehaviour {
         Destroy(gameObject);
     }
 
-    IEnumerator OpenPlayRoom(int index)
+    /// <summary>
+    /// Builds, under GameRoom and still inactive, the Playing of puzzle index in a hall with all that
+    /// it reads in Awake; the hall's GameList opens its puzzles through it too.
+    /// </summary>
+    public static Playing NewPlayRoom(GameObject Playing_PreFabs, int ThemeNumber, int ThemeHallNumber, int index, int ThemeStartNumber, int ThemeListTotal, GameObject HallPrevPage, GameObject PrevPage)
     {
-        EffectSound.instance.SystemSound(0);
-        EffectSound.instance.SystemSound(3);
-
-        // 전실행 부분
         GameObject PlayObj = Instantiate(Playing_PreFabs);
         PlayObj.transform.parent = GameObject.Find("Canvas").transform.Find("GameRoom");
         PlayObj.transform.localPosition = Vector3.zero;
@@ -1090,6 +1090,18 @@ public class Playing : MonoBehaviour {
 
         PlayScript.PrevPage = PrevPage;
         PlayScript.Playing_PreFabs = Playing_PreFabs;
+
+        return PlayScript;
+    }
+
+    IEnumerator OpenPlayRoom(int index)
+    {
+        EffectSound.instance.SystemSound(0);
+        EffectSound.instance.SystemSound(3);
+
+        // 전실행 부분
+        Playing PlayScript = NewPlayRoom(Playing_PreFabs, ThemeNumber, ThemeHallNumber, index, ThemeStartNumber, ThemeListTotal, HallPrevPage, PrevPage);
+        GameObject PlayObj = PlayScript.gameObject;
 
         // 실행 부분
         GetComponent<CanvasGroup>().DOFade(0, 0.5f);
