@@ -32,9 +32,7 @@ public class AdsControl : MonoBehaviour
 
 	public bool GetRewardAvailable()
 	{
-		bool result = false;
-		result = true;
-		return result;
+		return true;
 	}
 
 	public void PlayDelegateRewardVideo(Action<bool> onVideoPlayed)

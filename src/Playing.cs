@@ -208,7 +208,6 @@ public class Playing : MonoBehaviour {
             for (int x = 0; x < blocksPerLine_x; x++)
             {
                 float Width = puzzleBoxWidth / blocksPerLine_x;
-                float WidthOrigin = Width;
 
                 Rect rec = new Rect(0, 0, imageSlices[x, y].width, imageSlices[x, y].height);
                 
@@ -220,7 +219,7 @@ public class Playing : MonoBehaviour {
                 block_list.Add(blockObject);
                 blockObject.transform.parent = slide_box;
                 blockObject.transform.localScale = Vector3.zero;
-                blockObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(x * WidthOrigin - (WidthOrigin / 2) * (blocksPerLine_x - 1), -y * WidthOrigin + (WidthOrigin / 2) * (blocksPerLine_y - 1) + 0.1f, 0f);
+                blockObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(x * Width - (Width / 2) * (blocksPerLine_x - 1), -y * Width + (Width / 2) * (blocksPerLine_y - 1) + 0.1f, 0f);
 
                 GameObject numberInstance = Instantiate(slideNum);
                 numberInstance.transform.parent = blockObject.transform;

@@ -49,7 +49,7 @@ public class PopGetKey : MonoBehaviour
         int Y = -40;
         for (int i = 0; i < GameInformation.instance.Star_Condition.Count; i++)
         {
-            GameObject Grid_Obj = Instantiate(GridBox) as GameObject;
+            GameObject Grid_Obj = Instantiate(GridBox);
             Grid_Obj.transform.parent = GridBox_Parent;
             Grid_Obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, Y, 0);
             Grid_Obj.transform.localScale = Vector3.one;
