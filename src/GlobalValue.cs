@@ -155,8 +155,8 @@ public class GlobalValue : MonoBehaviour
 
 	public static void ReadLastChoujiangTime()
 	{
-		string @string = PlayerPrefs.GetString("LastChoujiangTime");
-		if (@string == string.Empty)
+		string saved = PlayerPrefs.GetString("LastChoujiangTime");
+		if (saved == string.Empty)
 		{
 			LastChoujiangTime = DateTime.Now.AddDays(-1.0);
 			RefreshLastChoujiangTime();
@@ -164,7 +164,7 @@ public class GlobalValue : MonoBehaviour
 		}
 		try
 		{
-			LastChoujiangTime = DateTime.Parse(@string);
+			LastChoujiangTime = DateTime.Parse(saved);
 		}
 		catch (Exception)
 		{
@@ -178,8 +178,8 @@ public class GlobalValue : MonoBehaviour
 
 	public static void ReadLastAutoOpenChoujiangTime()
 	{
-		string @string = PlayerPrefs.GetString("LastAutoOpenChoujiangTime");
-		if (@string == string.Empty)
+		string saved = PlayerPrefs.GetString("LastAutoOpenChoujiangTime");
+		if (saved == string.Empty)
 		{
 			LastAutoOpenChoujiangTime = DateTime.Now.AddDays(-1.0);
 			RefreshLastAutoOpenChoujiangTime();
@@ -187,7 +187,7 @@ public class GlobalValue : MonoBehaviour
 		}
 		try
 		{
-			LastAutoOpenChoujiangTime = DateTime.Parse(@string);
+			LastAutoOpenChoujiangTime = DateTime.Parse(saved);
 		}
 		catch (Exception)
 		{

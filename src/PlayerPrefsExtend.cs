@@ -45,13 +45,13 @@ public static class PlayerPrefsExtend
 	{
 		if (PlayerPrefs.HasKey(key))
 		{
-			string[] array = PlayerPrefs.GetString(key).Split("|"[0]);
-			bool[] array2 = new bool[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			string[] parts = PlayerPrefs.GetString(key).Split("|"[0]);
+			bool[] values = new bool[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
 			{
-				array2[i] = System.Convert.ToBoolean(array[i]);
+				values[i] = System.Convert.ToBoolean(parts[i]);
 			}
-			return array2;
+			return values;
 		}
 		return new bool[0];
 	}
@@ -97,13 +97,13 @@ public static class PlayerPrefsExtend
 	{
 		if (PlayerPrefs.HasKey(key))
 		{
-			string[] array = PlayerPrefs.GetString(key).Split("|"[0]);
-			int[] array2 = new int[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			string[] parts = PlayerPrefs.GetString(key).Split("|"[0]);
+			int[] values = new int[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
 			{
-				array2[i] = System.Convert.ToInt32(array[i]);
+				values[i] = System.Convert.ToInt32(parts[i]);
 			}
-			return array2;
+			return values;
 		}
 		return new int[0];
 	}
@@ -149,13 +149,13 @@ public static class PlayerPrefsExtend
 	{
 		if (PlayerPrefs.HasKey(key))
 		{
-			string[] array = PlayerPrefs.GetString(key).Split("|"[0]);
-			float[] array2 = new float[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			string[] parts = PlayerPrefs.GetString(key).Split("|"[0]);
+			float[] values = new float[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
 			{
-				array2[i] = System.Convert.ToSingle(array[i]);
+				values[i] = System.Convert.ToSingle(parts[i]);
 			}
-			return array2;
+			return values;
 		}
 		return new float[0];
 	}

@@ -30,9 +30,9 @@ public class Service : MonoBehaviour
 		}
 	}
 
-	public void CallShowPhoneShake(int a)
+	public void CallShowPhoneShake(int num)
 	{
-		new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("show_Phone_Vibrator", order_num3 = a);
+		new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("show_Phone_Vibrator", order_num3 = num);
 	}
 
 	public void CallPay1(int index)
@@ -141,8 +141,8 @@ public class Service : MonoBehaviour
 			}
 			else if (order_num1 == 4)
 			{
-				int num = GameInformation.instance.Ad_Keys + GameInformation.instance.Game_Key_Total;
-				GameInformation.instance.Save_Key_Total(num);
+				int addKeys = GameInformation.instance.Ad_Keys + GameInformation.instance.Game_Key_Total;
+				GameInformation.instance.Save_Key_Total(addKeys);
 				GameInformation.instance.Save_Key_Total_No_Change(GameInformation.instance.Game_Key_Total_No_Change + GameInformation.instance.Ad_Keys);
 				Global.instance.Achievement_Keys(GameInformation.instance.Game_Key_Total_No_Change);
 				Menu.GetComponent<Main>().Update_Information();
@@ -173,8 +173,8 @@ public class Service : MonoBehaviour
 			}
 			else if (order_num1 == 8)
 			{
-				int num2 = 10 + GameInformation.instance.Game_Key_Total;
-				GameInformation.instance.Save_Key_Total(num2);
+				int addKeys = 10 + GameInformation.instance.Game_Key_Total;
+				GameInformation.instance.Save_Key_Total(addKeys);
 				GameInformation.instance.Save_Key_Total_No_Change(GameInformation.instance.Game_Key_Total_No_Change + 10);
 				Global.instance.Achievement_Keys(GameInformation.instance.Game_Key_Total_No_Change);
 				Menu.GetComponent<Main>().Update_Information();
@@ -215,8 +215,7 @@ public class Service : MonoBehaviour
 
 	public void GetValueOfVideoCallback(string str)
 	{
-		int videoAppear = int.Parse(str);
-		GlobalValue.VideoAppear = videoAppear;
+		GlobalValue.VideoAppear = int.Parse(str);
 	}
 
 	public void CallCommentAppeared()
@@ -297,10 +296,10 @@ public class Service : MonoBehaviour
 
 	public void GetBudanCallback(string str)
 	{
-		int num = int.Parse(str);
-		if (num != 0)
+		int order = int.Parse(str);
+		if (order != 0)
 		{
-			order_num = num;
+			order_num = order;
 			GetPayCallback("true");
 		}
 	}
@@ -326,10 +325,10 @@ public class Service : MonoBehaviour
 		new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("checkSendFlag_Again");
 	}
 
-	public void CallShowToast(string str0)
+	public void CallShowToast(string str)
 	{
-		print(str0);
-		new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("showToast", str0);
+		print(str);
+		new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("showToast", str);
 	}
 
 	public void GameExit()
@@ -357,11 +356,11 @@ public class Service : MonoBehaviour
 
 	public void OpenInfo()
 	{
-		GameObject gameObject = GameObject.Find("Canvas");
-		GameObject gameObject2 = gameObject.transform.Find("Information").gameObject;
-		if (gameObject2 != null)
+		GameObject canvas = GameObject.Find("Canvas");
+		GameObject information = canvas.transform.Find("Information").gameObject;
+		if (information != null)
 		{
-			gameObject2.SetActive(true);
+			information.SetActive(true);
 		}
 	}
 }
